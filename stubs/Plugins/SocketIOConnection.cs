@@ -28,7 +28,10 @@ public class SocketIOConnection : MonoBehaviour
         client = new SocketIOClient.SocketIO(new Uri(url));
         client.OnAny((eventName, context) =>
         {
-            received.Enqueue(new SocketIOMessage { eventName = eventName, args = context.RawText });
+            // RawText is the whole packet, ["name", data...]: the data stays, as JSON.
+            var packet = System.Text.Json.Nodes.JsonNode.Parse(context.RawText).AsArray();
+            packet.RemoveAt(0);
+            received.Enqueue(new SocketIOMessage { eventName = eventName, args = packet.ToJsonString() });
             return System.Threading.Tasks.Task.CompletedTask;
         });
         client.ConnectAsync().ContinueWith(t => Debug.Log("socket.io connection failed: " + t.Exception.InnerException.Message),
