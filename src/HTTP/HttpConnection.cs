@@ -31,8 +31,9 @@ namespace HTTP {
 		public void Dispose ()
 		{
 			stream.Dispose ();
-			client.Close();
+			// Close lets go of the client's socket, so the socket is closed first.
 			client.Client.Close();
+			client.Close();
 		}
 		#endregion
 	}

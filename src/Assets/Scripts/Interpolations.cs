@@ -25,7 +25,7 @@ public class SwingOut : Interpolation {
 		this.scale = scale;
 	}
 	/// <summary>
-	/// Overshoots past 1 before settling; with scale 2, a = 0.8 gives about 1.09.
+	/// Overshoots past 1 before settling; with scale 2, a = 0.8 gives about 1.06.
 	/// </summary>
 	public float apply (float a) {
 		a -= 1;
