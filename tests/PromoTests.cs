@@ -60,11 +60,11 @@ public class PromoTests : SceneTest
         Assert.False(promo.tmCounter.gameObject.activeSelf);
 
         promo.OnPress(true);
-        var counter = new List<string> { promo.tmCounter.text };
-        for (int i = 0; i < 3; i++)
+        var counter = new List<string>();
+        for (int i = 0; i < 8 && !promo.content.activeSelf; i++)
         {
-            Player.Frame(1);
-            if (promo.tmCounter.gameObject.activeSelf) counter.Add(promo.tmCounter.text);
+            if (counter.LastOrDefault() != promo.tmCounter.text) counter.Add(promo.tmCounter.text);
+            Player.Frame(0.4f);
         }
         Assert.Equal(new[] { "3", "2", "1" }, counter);
         Assert.True(promo.content.activeSelf);

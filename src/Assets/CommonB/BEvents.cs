@@ -36,7 +36,6 @@ namespace Assets.CommonB
 
 		public static void RemoveHandler(Object owner, Func<bool> handler)
 		{
-			EnsureRunner();
 			entries.RemoveAll(e => e.owner == owner && e.handler == handler);
 		}
 
