@@ -173,7 +173,7 @@ public static class Program
         return unit;
     }
 
-    static TextMeshSet Caption(Transform parent, string name)
+    public static TextMeshSet Caption(Transform parent, string name)
     {
         var set = Make(name, parent).AddComponent<TextMeshSet>();
         set.textMeshes = new[] { set.gameObject.AddComponent<TextMesh>() };

@@ -45,8 +45,7 @@ public class HelpersTests : SceneTest
         lang.textAsset = new TextAsset("title = Hello\\nWorld\ntitle=Second\nPlain words\n");
         Func<string, TextMeshSet> label = key =>
         {
-            var set = Add<TextMeshSet>(root, key);
-            set.textMeshes = new[] { set.gameObject.AddComponent<TextMesh>(), set.gameObject.AddComponent<TextMesh>() };
+            var set = Program.Caption(root.transform, key);
             var localize = set.gameObject.AddComponent<LocalizeB>();
             localize.lang = lang;
             localize.key = key;
@@ -58,7 +57,7 @@ public class HelpersTests : SceneTest
         root.SetActive(true);
 
         Assert.Equal("Hello\nWorld", title.text);
-        Assert.Equal("Hello\nWorld", title.textMeshes[1].text);
+        Assert.Equal("Hello\nWorld", title.textMeshes[0].text);
         Assert.Equal("Plain words", plain.text);
         Assert.Equal("%missing%", missing.text);
     }

@@ -214,12 +214,7 @@ public class PromoTests : SceneTest
         loaderUnit.text = "Загрузка";
         loader.units = new[] { loaderUnit };
         var main = Add<LocalizationMain>(root);
-        Func<TextMeshSet> caption = () =>
-        {
-            var set = Add<TextMeshSet>(root);
-            set.textMeshes = new[] { set.gameObject.AddComponent<TextMesh>() };
-            return set;
-        };
+        Func<TextMeshSet> caption = () => Program.Caption(root.transform, "Caption");
         main.fruits = new[] { caption(), null, caption() };
         main.plants = new[] { caption() };
         main.trees = new TextMeshSet[] { null, caption() };
