@@ -149,23 +149,21 @@ public class HelpersTests : SceneTest
     [Fact]
     public void RatioScalerShrinksWideScreensOnly()
     {
-        Screen.width = 1920;
-        Screen.height = 1080;
-        var root = Root();
-        var wide = Add<RatioScaler>(root);
-        wide.transform.localScale = new Vector3(2, 2, 3);
-        root.SetActive(true);
-        Assert.Equal(2 * 1.34f / (1920f / 1080), wide.transform.localScale.x, 4);
-        Assert.Equal(2 * 1.34f / (1920f / 1080), wide.transform.localScale.y, 4);
-        Assert.Equal(3, wide.transform.localScale.z);
-
-        Screen.width = 1024;
-        Screen.height = 768;
-        var normal = Root();
-        var scaler = Add<RatioScaler>(normal);
-        scaler.transform.localScale = new Vector3(2, 2, 3);
-        normal.SetActive(true);
-        Assert.Equal(new Vector3(2, 2, 3), scaler.transform.localScale);
+        Func<int, int, Vector3> scaled = (width, height) =>
+        {
+            Screen.width = width;
+            Screen.height = height;
+            var root = Root();
+            var scaler = Add<RatioScaler>(root);
+            scaler.transform.localScale = new Vector3(2, 2, 3);
+            root.SetActive(true);
+            return scaler.transform.localScale;
+        };
+        var wide = scaled(1920, 1080);
+        Assert.Equal(2 * 1.34f / (1920f / 1080), wide.x, 4);
+        Assert.Equal(2 * 1.34f / (1920f / 1080), wide.y, 4);
+        Assert.Equal(3, wide.z);
+        Assert.Equal(new Vector3(2, 2, 3), scaled(1024, 768));
     }
 
     [Fact]
