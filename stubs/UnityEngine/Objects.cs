@@ -77,7 +77,7 @@ namespace UnityEngine
         {
             foreach (var c in coroutines.ToList())
             {
-                if (c.Value == Player.frameCount || !coroutines.Contains(c) || !this || !gameObject.activeInHierarchy) continue;
+                if (c.Value == Player.frameCount || !coroutines.Contains(c)) continue;
                 if (!c.Key.MoveNext()) coroutines.Remove(c);
             }
         }

@@ -52,7 +52,7 @@ namespace UnityEngine
 
         internal static void Wake(MonoBehaviour b)
         {
-            if (b == null || b.awoken || !b || !b.gameObject.activeInHierarchy) return;
+            if (!b || b.awoken || !b.gameObject.activeInHierarchy) return;
             b.awoken = true;
             b.Call("Awake");
         }
