@@ -89,6 +89,11 @@ public class HelpersTests : SceneTest
         Assert.Equal(ScreenOrientation.PortraitUpsideDown, Screen.orientation);
         portrait.SetActive(false);
         Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
+        // Disabling the script alone restores for good, though its coroutine runs on.
+        start(FixedOrientation.Orientation.Portrait, false);
+        UnityEngine.Object.FindObjectOfType<FixedOrientation>().enabled = false;
+        Player.Frame(0.02f);
+        Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
 
         // Landscape, once on Start: a portrait screen turns to LandscapeRight and then stays.
         Screen.orientation = ScreenOrientation.Portrait;

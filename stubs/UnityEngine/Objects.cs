@@ -60,8 +60,21 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal bool awoken, started;
+        bool isEnabled = true;
         // Each coroutine with the frame it was started in: it first resumes on a later frame.
         readonly List<KeyValuePair<IEnumerator, int>> coroutines = new List<KeyValuePair<IEnumerator, int>>();
+
+        /// <summary>Disabling calls OnDisable and skips Start and Update; coroutines run on, as in Unity.</summary>
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (isEnabled == value) return;
+                isEnabled = value;
+                if (!value && awoken && gameObject.activeInHierarchy) Call("OnDisable");
+            }
+        }
 
         public void StartCoroutine(IEnumerator routine)
         {

@@ -29,12 +29,12 @@ namespace UnityEngine
             var live = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Behaviours()).ToList();
             foreach (var b in live.Where(b => !b.started))
             {
-                if (!Running(b)) continue;
+                if (!Running(b) || !b.enabled) continue;
                 b.started = true;
                 var routine = b.Call("Start") as IEnumerator;
                 if (routine != null) b.StartCoroutine(routine);
             }
-            foreach (var b in live.Where(Running)) b.Call("Update");
+            foreach (var b in live.Where(b => Running(b) && b.enabled)) b.Call("Update");
             foreach (var b in live.Where(Running)) b.StepCoroutines();
             Input.keysDown = new KeyCode[0];
         }
@@ -61,7 +61,7 @@ namespace UnityEngine
         {
             if (!b.awoken) return;
             b.StopAllCoroutines();
-            b.Call("OnDisable");
+            if (b.enabled) b.Call("OnDisable");
         }
     }
 

@@ -30,7 +30,8 @@ namespace Assets.CommonB
 		{
 			while(true)
 			{
-				ApplyOrientation();
+				// Disabling the component does not stop this coroutine, so it skips while disabled.
+				if(enabled) ApplyOrientation();
 				yield return new WaitForFixedUpdate();
 			}
 		}

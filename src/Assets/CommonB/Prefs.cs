@@ -168,7 +168,7 @@ namespace Assets.CommonB
 			// An empty profile deletes its file rather than writing an empty one.
 			if(dict.Keys.Count == 0)
 			{
-                File.Delete(path);
+                if (File.Exists(path)) File.Delete(path);
 			}
 			else
 			{

@@ -48,8 +48,8 @@ namespace Assets.Flora.Scripts.Localization
                 AudioClip clipName = audios.FirstOrDefault(clip => clip.name.Contains("name"));
                 AudioClip[] clips = audios.Where(clip => clip != clipName).ToArray();
 
-                // Sorting for clips(1, 2, 3...)
-                Array.Sort(clips, (v1, v2) => v1.name.CompareTo(v2.name));
+                // Sorting for clips(1, 2, 3...): a shorter name first, so clip 2 comes before clip 10
+                Array.Sort(clips, (v1, v2) => v1.name.Length != v2.name.Length ? v1.name.Length.CompareTo(v2.name.Length) : v1.name.CompareTo(v2.name));
 
                 // Setting parents fields
                 AudioClip[] resultClips = new AudioClip[clips.Length + 1];
@@ -153,6 +153,7 @@ namespace Assets.Flora.Scripts.Localization
                 }
                 else
                 {
+                    if (stream != null) stream.Close();
                     throw new Exception(string.Format("undefinded symbol: {0}, line: {1}", symbol, line));
                 }
             }
