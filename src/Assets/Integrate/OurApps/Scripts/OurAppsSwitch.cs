@@ -4,8 +4,8 @@ using Assets.CommonB;
 
 namespace Assets.Integrate.OurApps.Scripts {
     public class OurAppsSwitch : MonoBehaviour {
-        Vector2 positionHide = new Vector2(0, -170);
-        Vector2 positionShow = new Vector2(0, 170);
+        Vector2 positionShow = new Vector2(0, -170);
+        Vector2 positionHide = new Vector2(0, 170);
         public Transform content;
         bool hidden;
         /// <summary>
@@ -15,7 +15,7 @@ namespace Assets.Integrate.OurApps.Scripts {
         bool inTransition;
 
         void Awake() {
-            content.transform.localPosition = positionShow;
+            content.localPosition = positionHide;
             hidden = true;
             inTransition = false;
         }
@@ -31,13 +31,13 @@ namespace Assets.Integrate.OurApps.Scripts {
         
         void Hide() {
             if (inTransition) return;
-            MoveTo(positionShow);
+            MoveTo(positionHide);
             hidden = true;
         }
 
         void Show() {
             if (inTransition) return;
-            MoveTo(positionHide);
+            MoveTo(positionShow);
             hidden = false;
         }
 
@@ -52,20 +52,19 @@ namespace Assets.Integrate.OurApps.Scripts {
         IEnumerator MoveToCoroutine(Transform t, Vector3 to) {
             inTransition = true;
             float time = 0.2f;
-            float timeleft = 0;
+            float elapsed = 0;
             Vector3 moveFrom = t.localPosition;
-            Vector3 moveTo = to;
 
-            var diffMove = moveTo - moveFrom;
+            var diffMove = to - moveFrom;
 
             // If timeScale is zero, deltaTime stays zero and the slide never finishes.
-            while (timeleft < time) {
-                timeleft += Time.deltaTime;
+            while (elapsed < time) {
+                elapsed += Time.deltaTime;
                 // Clamping lands the last frame exactly on the target. For example, deltas of 0.15
                 // and 0.1 give scale 1, not 1.25.
-                if (timeleft > time) timeleft = time;
-                var scale = timeleft/time;
-                t.localPosition = moveFrom + (diffMove)*scale;
+                if (elapsed > time) elapsed = time;
+                var scale = elapsed/time;
+                t.localPosition = moveFrom + diffMove*scale;
                 yield return null;
             }
             inTransition = false;
