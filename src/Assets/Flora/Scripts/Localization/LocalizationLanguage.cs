@@ -98,7 +98,7 @@ namespace Assets.Flora.Scripts.Localization
             StreamWriter stream = null;
             bool firstItem = true;
             string parseName = null;
-            int version = 0;
+            int descriptionNumber = 0;
 
             string line;
             while ((line = reader.ReadLine()) != null)
@@ -106,13 +106,13 @@ namespace Assets.Flora.Scripts.Localization
                 if (string.IsNullOrEmpty(line.Trim())) continue;
 
                 // deviding on two part
-                var dotIndex = line.IndexOf(' ');
-                char symbol = line[dotIndex - 1];
+                var spaceIndex = line.IndexOf(' ');
+                char symbol = line[spaceIndex - 1];
                 // counter
                 if (symbol == '.')
                 {
                     // name
-                    string numberStr = line.Substring(0, dotIndex - 1);
+                    string numberStr = line.Substring(0, spaceIndex - 1);
                     int number;
 
                     if (int.TryParse(numberStr, out number))
@@ -127,29 +127,29 @@ namespace Assets.Flora.Scripts.Localization
                             stream.WriteLine();
                         }
 // name
-                        string name = line.Substring(dotIndex + 1);
+                        string name = line.Substring(spaceIndex + 1);
                         // "Red apple (big)" becomes key "red-apple".
                         parseName = name.Split('(', ',')[0].Trim().ToLower().Replace(' ', '-');
                         // Description numbers restart at 1 for each entry. The number written in
                         // the line is ignored.
-                        version = 0;
+                        descriptionNumber = 0;
                         string caption = MakeCaption(name);
                         stream.WriteLine("{0}_name\t=\t{1}", parseName, caption);
                     }
                     else
                     {
-                        string str = line.Substring(dotIndex + 1).ToLower() + ".txt";
+                        string fileName = line.Substring(spaceIndex + 1).ToLower() + ".txt";
                         if (stream != null) stream.Close();
                         // An existing file is overwritten and written as UTF-8.
-                        stream = new StreamWriter(Path.Combine(DIR, str), false, Encoding.UTF8);
+                        stream = new StreamWriter(Path.Combine(DIR, fileName), false, Encoding.UTF8);
                         firstItem = true;
                     }
                 }
                 else if (symbol == ')')
                 {
-                    version++;
-                    string description = line.Substring(dotIndex + 1);
-                    stream.WriteLine("{0}_{1}\t=\t{2}", parseName, version, description);
+                    descriptionNumber++;
+                    string description = line.Substring(spaceIndex + 1);
+                    stream.WriteLine("{0}_{1}\t=\t{2}", parseName, descriptionNumber, description);
                 }
                 else
                 {
