@@ -41,10 +41,10 @@ public class IKPHandler
         var splitted = prefLevelCompleted.Split(',');
         foreach (string s in splitted)
         {
-            int index;
-            if (int.TryParse(s, out index))
+            int levelNumber;
+            if (int.TryParse(s, out levelNumber))
             {
-                completeLevels.Add(index);
+                completeLevels.Add(levelNumber);
             }
         }
     }

@@ -21,14 +21,14 @@ namespace Assets.Common.OurApps.Planet.Scripts {
 
         float CalcScale() {
             var dpi = Screen.dpi;
-            var mypix = Screen.height;
+            var heightPixels = Screen.height;
             // Screen.dpi is 0 when unknown. The scale then falls back to 1 and the camera is left
             // unchanged.
             if (dpi > 0) {
-                var myinch = mypix/dpi;
+                var heightInches = heightPixels/dpi;
                 // A linear fit on screen height in inches. It exceeds 1 below about 5.8 inches; 4
                 // inches gives about 1.09.
-                return (-0.05181f)*myinch + 1.301554f;
+                return (-0.05181f)*heightInches + 1.301554f;
             }
             return 1f;
         }
